@@ -107,3 +107,58 @@ public class lista_devicesLista_device {
         }
     }
 }
+
+
+[System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "2.0.50727.3038")]
+[System.SerializableAttribute()]
+[System.Diagnostics.DebuggerStepThroughAttribute()]
+[System.ComponentModel.DesignerCategoryAttribute("code")]
+[System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true)]
+[System.Xml.Serialization.XmlRootAttribute("lista_devices", Namespace="", IsNullable=false)]
+public class lista_devices {
+    
+    private System.Collections.Generic.List<lista_devicesLista_device> lista_deviceField;
+    
+    [System.Xml.Serialization.XmlElementAttribute("lista_device", Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+    public System.Collections.Generic.List<lista_devicesLista_device> lista_device {
+        get {
+            return this.lista_deviceField;
+        }
+        set {
+            this.lista_deviceField = value;
+        }
+    }
+}
+
+
+[System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "2.0.50727.3038")]
+[System.SerializableAttribute()]
+[System.Diagnostics.DebuggerStepThroughAttribute()]
+[System.ComponentModel.DesignerCategoryAttribute("code")]
+[System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true)]
+public class fwDependency {
+    
+    private string modelField;
+    
+    private string valueField;
+    
+    [System.Xml.Serialization.XmlAttributeAttribute()]
+    public string model {
+        get {
+            return this.modelField;
+        }
+        set {
+            this.modelField = value;
+        }
+    }
+    
+    [System.Xml.Serialization.XmlTextAttribute()]
+    public string Value {
+        get {
+            return this.valueField;
+        }
+        set {
+            this.valueField = value;
+        }
+    }
+}

@@ -109,7 +109,7 @@ namespace TorneBex
             {
                 case mUpdateStatus.update_no_drive_found:
                     strButtons2 = strButtons2.Replace("<BUTTON_LINK/>", "javascript:window.external.NavExit();");
-                    strButtons2 = strButtons2.Replace("<BUTTON_TEXT/>", m_dashboard.getCultureInstance().getTexts().ok);
+                    strButtons2 = strButtons2.Replace("<BUTTON_TEXT/>", m_dashboard.getCultureInstance().getTexts().OkLabel);
                     m_dashboard.getJavascriptInstance().PutInnerJS("MainButtons", strButtons2);
                     m_dashboard.getJavascriptInstance().PutInnerJS("MainMessage", m_dashboard.getCultureInstance().getTexts().no_drive_found);
                     break;
@@ -129,7 +129,7 @@ namespace TorneBex
                     break;
                 case mUpdateStatus.update_no_fw_avaialble:
                     strButtons2 = strButtons2.Replace("<BUTTON_LINK/>", "javascript:window.external.NavExit();");
-                    strButtons2 = strButtons2.Replace("<BUTTON_TEXT/>", m_dashboard.getCultureInstance().getTexts().ok);
+                    strButtons2 = strButtons2.Replace("<BUTTON_TEXT/>", m_dashboard.getCultureInstance().getTexts().OkLabel);
                     m_dashboard.getJavascriptInstance().PutInnerJS("MainButtons", strButtons2);
                     m_dashboard.getJavascriptInstance().PutInnerJS("MainMessage", m_dashboard.getCultureInstance().getTexts().no_firmware_available);
                     break;
@@ -141,14 +141,14 @@ namespace TorneBex
                 case mUpdateStatus.update_done:
                     m_dashboard.getJavascriptInstance().PutInnerJS("ProgressBar", "");
                     strButtons2 = strButtons2.Replace("<BUTTON_LINK/>", "javascript:window.external.NavExit();");
-                    strButtons2 = strButtons2.Replace("<BUTTON_TEXT/>", m_dashboard.getCultureInstance().getTexts().ok);
+                    strButtons2 = strButtons2.Replace("<BUTTON_TEXT/>", m_dashboard.getCultureInstance().getTexts().OkLabel);
                     m_dashboard.getJavascriptInstance().PutInnerJS("MainButtons", strButtons2);
                     m_dashboard.getJavascriptInstance().PutInnerJS("MainMessage", m_dashboard.getCultureInstance().getTexts().update_done);
                     break;
                 case mUpdateStatus.update_failed:
                     m_dashboard.getJavascriptInstance().PutInnerJS("ProgressBar", "");
                     strButtons2 = strButtons2.Replace("<BUTTON_LINK/>", "javascript:window.external.NavExit();");
-                    strButtons2 = strButtons2.Replace("<BUTTON_TEXT/>", m_dashboard.getCultureInstance().getTexts().ok);
+                    strButtons2 = strButtons2.Replace("<BUTTON_TEXT/>", m_dashboard.getCultureInstance().getTexts().OkLabel);
                     m_dashboard.getJavascriptInstance().PutInnerJS("MainButtons", strButtons2);
                     m_dashboard.getJavascriptInstance().PutInnerJS("MainMessage", m_dashboard.getCultureInstance().getTexts().update_failed);
                     break;
@@ -302,7 +302,7 @@ namespace TorneBex
                     drive_item m_model = new drive_item();
 
                     m_model.model = info.lista_device[i].model;
-                    m_model.url = m_server_url + info.lista_device[i].url;
+                    m_model.url = m_server_url + info.lista_device[i].Url;
                     m_drive_item.Add(m_model);
                 }
 
