@@ -1,0 +1,48 @@
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace TorneBex.Tests
+{
+    public class ScanTests
+    {
+        [Fact]
+        public void ScanListsBothPlayersAndTheMenuSelectsOne()
+        {
+            using (Server server = new Server(Repo.Path("stubs", "server")))
+            using (Player clipjam = new Player("clipjam"))
+            using (Player clipsport = new Player("clipsport"))
+            using (Window window = new Window("-server", server.m_url))
+            {
+                window.WaitForMessage(window.Texts.firmware_available);
+                Assert.Equal(2, window.m_dashboard.m_device_list.Count);
+                string strMenu = window.Inner("dropdown1");
+                Assert.Contains("<a style =\"color:red;\" href=\"javascript:external.NavSelectDevice(0);\">SelleTor® Clip Jam (" + clipjam.m_folder + ")</a>", strMenu);
+                Assert.Contains("<a  href=\"javascript:external.NavSelectDevice(1);\">SelleTor® Clip Sport (" + clipsport.m_folder + ")</a>", strMenu);
+                Assert.Equal("toggleBox(ProductMenu, 1)", window.Calls.FindLast(call => call.StartsWith("toggleBox(ProductMenu")));
+                Assert.Equal("SelleTor® Clip Jam", window.Inner("notificationTextModel"));
+                Assert.Equal("1.01.00", window.Inner("notificationTextFirmware"));
+                string strDetails = window.Last("createTooltip(driveDetailsTip, ");
+                Assert.Contains("<b>CJ0012345678</b>", strDetails);
+                Assert.Matches(@"<b>\d+\.\d GB</b>", strDetails);
+
+                // the Clip Sport is at the catalogue's newest version
+                window.m_dashboard.NavSelectDevice(1);
+                Assert.Equal("SelleTor® Clip Sport", window.Inner("notificationTextModel"));
+                Assert.Contains("<a style =\"color:red;\" href=\"javascript:external.NavSelectDevice(1);\">", window.Inner("dropdown1"));
+                Assert.Equal(window.Texts.no_firmware_available, window.Inner("MainMessage"));
+            }
+        }
+
+        [Fact]
+        public void ScanWithoutPlayersShowsNoDriveFound()
+        {
+            using (Server server = new Server(Repo.Path("stubs", "server")))
+            using (Window window = new Window("-server", server.m_url))
+            {
+                window.WaitForMessage(window.Texts.no_drive_found);
+                Assert.Equal("toggleBox(ProductMenu, 0)", window.Calls.FindLast(call => call.StartsWith("toggleBox(ProductMenu")));
+                Assert.Equal("", window.Inner("notificationTextModel"));
+            }
+        }
+    }
+}
