@@ -69,9 +69,9 @@ namespace TorneBex
                 {
                     parts = rx.Split(strcurrent);
 
-                    // A hyphen anywhere in the token counts, so a token like "a-b" is not
-                    // collected as a value.
-                    if (strcurrent.Contains("-"))
+                    // A parameter starts with a hyphen, so a token like "a-b" is collected as a
+                    // value.
+                    if (strcurrent.StartsWith("-"))
                         firstDash = true;
                     else
                         firstDash = false;
