@@ -165,7 +165,7 @@ namespace TorneBex
                     m_texts.no_internet = "SelleTor MP3 Updater non poteva connettersi a Internet. Si prega di confermare il computer può accedere a Internet e fare clic su Aggiorna.";
                     m_texts.update_in_progress = "Per favore attendi che il lettore MP3 è in fase di aggiornamento";
                     m_texts.update_done = "Fare clic su OK e scollegare il lettore MP3 per completare l'aggiornamento";
-                    m_texts.update_failed = "SelleTor MP3 Updater è riuscito ad aggiornare il vostro lettore MP3. Per favore riprova più tardi.";
+                    m_texts.update_failed = "SelleTor MP3 Updater non è riuscito ad aggiornare il vostro lettore MP3. Per favore riprova più tardi.";
                     break;
                 case "he-IL":
                     // The Hebrew strings are stored with Latin words such as "SelleTor", "MP3" and

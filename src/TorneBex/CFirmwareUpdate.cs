@@ -313,6 +313,10 @@ namespace TorneBex
                     downloadFile(m_drive_item[i].url, strFilePath, m_drive_item[i].model, false);
                 }
             }
+
+            //no properties file to wait for: the check ends here
+            if (info == null || m_drive_item.Count() == 0)
+                m_get_config = false;
         }
 
         private void downloadPropertiesCompleted(object sender, AsyncCompletedEventArgs e)
@@ -345,11 +349,16 @@ namespace TorneBex
                         }
                         m_model.firmware = m_fw;
                         m_drive_item[i] = m_model;
-                        m_total_devices++;
-                        if (m_total_devices == m_drive_item.Count())
+                        if (Interlocked.Increment(ref m_total_devices) == m_drive_item.Count())
                             m_get_config = false;
                     }
                 }
+            }
+            else
+            {
+                //an unreadable properties file counts as done too, so the check ends
+                if (Interlocked.Increment(ref m_total_devices) == m_drive_item.Count())
+                    m_get_config = false;
             }
         }
 
@@ -360,11 +369,13 @@ namespace TorneBex
 
             try
             {
-                TextReader textReader = new StreamReader(strFullPath);
-                XmlSerializer serializer = new XmlSerializer(typeof(lista_devices));
-                lista_devices info = (lista_devices)serializer.Deserialize(textReader);
-                textReader.Close();
-                return info;
+                using (TextReader textReader = new StreamReader(strFullPath))
+                {
+                    XmlSerializer serializer = new XmlSerializer(typeof(lista_devices));
+                    lista_devices info = (lista_devices)serializer.Deserialize(textReader);
+                    textReader.Close();
+                    return info;
+                }
             }
             catch (Exception error)
             {
@@ -380,11 +391,13 @@ namespace TorneBex
 
             try
             {
-                TextReader textReader = new StreamReader(strFullPath);
-                XmlSerializer serializer = new XmlSerializer(typeof(FirmwareManifest));
-                FirmwareManifest info = (FirmwareManifest)serializer.Deserialize(textReader);
-                textReader.Close();
-                return info;
+                using (TextReader textReader = new StreamReader(strFullPath))
+                {
+                    XmlSerializer serializer = new XmlSerializer(typeof(FirmwareManifest));
+                    FirmwareManifest info = (FirmwareManifest)serializer.Deserialize(textReader);
+                    textReader.Close();
+                    return info;
+                }
             }
             catch(Exception error)            
             {
@@ -450,6 +463,9 @@ namespace TorneBex
                             m_dashboard.getDebugPrintInstance().print("downloadFile: Delete file Exception: " + error.Message);
                             m_status = mUpdateStatus.update_failed;
                             showContent();
+                            m_dashboard.getCodeHelperInstance().enableAccess();
+                            m_is_updating = false;
+                            return;
                         }
                     }
 
@@ -474,12 +490,16 @@ namespace TorneBex
                         m_dashboard.getDebugPrintInstance().print("downloadFile: Exception: " + error.Message);
                         m_status = mUpdateStatus.update_failed;
                         showContent();
+                        m_dashboard.getCodeHelperInstance().enableAccess();
+                        m_is_updating = false;
                     }
                 }
                 else
                 {
                     m_status = mUpdateStatus.update_no_internet;
                     showContent();
+                    m_dashboard.getCodeHelperInstance().enableAccess();
+                    m_is_updating = false;
                 }    
             }
         }
@@ -519,7 +539,7 @@ namespace TorneBex
                         {
                             string strFirmwareFile = m_dashboard.m_device_list[nDevice].drive_letter + "\\" + m_dashboard.m_device_list[nDevice].fw_file;
 
-                            System.IO.File.Copy(m_new_fw_file, strFirmwareFile);
+                            System.IO.File.Copy(m_new_fw_file, strFirmwareFile, true);
                             if (System.IO.File.Exists(strFirmwareFile))
                             {
                                 m_status = mUpdateStatus.update_done;

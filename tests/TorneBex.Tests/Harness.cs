@@ -116,6 +116,29 @@ namespace TorneBex.Tests
         }
     }
 
+    // A copy of stubs/server in a temporary folder, for tests that change its files
+    public sealed class ServerFiles : IDisposable
+    {
+        public readonly string m_folder;
+
+        public ServerFiles()
+        {
+            m_folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "server-" + Guid.NewGuid().ToString("N"));
+            Player.Run("cp", "-r " + Repo.Path("stubs", "server") + " " + m_folder);
+        }
+
+        // a file of the copy's mp3updater folder
+        public string Path(params string[] parts)
+        {
+            return System.IO.Path.Combine(System.IO.Path.Combine(m_folder, "mp3updater"), System.IO.Path.Combine(parts));
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(m_folder, true);
+        }
+    }
+
     // An HTTP server on 127.0.0.1 that serves the files of a folder, 404 for the rest
     public sealed class Server : IDisposable
     {
