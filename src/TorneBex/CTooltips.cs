@@ -20,10 +20,10 @@ namespace TorneBex
         /// (top center) by createTooltip3.
         /// </summary>
         private const string m_my1 = "bottom center";
-        private const string m_at1 = "bottom centre";
+        private const string m_at1 = "bottom center";
 
         private const string m_my2 = "top center";
-        private const string m_at2 = "top centre";
+        private const string m_at2 = "top center";
 
 
 

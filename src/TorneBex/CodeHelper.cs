@@ -128,6 +128,7 @@ namespace TorneBex
                     Stream myStream = myAssembly.GetManifestResourceStream(resource);
                     StreamReader sr = new StreamReader(myStream);
                     temp = sr.ReadToEnd();
+                    sr.Close();
                     break;
                 }
             }
@@ -135,7 +136,8 @@ namespace TorneBex
         }
 
         /// <summary>
-        /// Copies the first resource whose name ends with strName to strOutputDirectory\strName.
+        /// Copies the resource whose name ends with "." + strName to strOutputDirectory\strName, so
+        /// "style.css" does not take "menu-drive-style.css".
         /// Returns false when no resource matches or an existing file cannot be deleted, and true
         /// after writing.
         /// </summary>
@@ -145,7 +147,7 @@ namespace TorneBex
             string[] resources = myAssembly.GetManifestResourceNames();
             foreach (string resource in resources)
             {
-                if (resource.EndsWith(strName))
+                if (resource.EndsWith("." + strName))
                 {
                     string strOutputName = strOutputDirectory + "\\" + strName;
                         // delete file if it exists
@@ -215,8 +217,7 @@ namespace TorneBex
         {
             // For each device, a catalogue entry applies when its model equals m_models[pid] and
             // one of its dependency versions equals the device's current fw_version. A pid missing
-            // from m_models throws KeyNotFoundException. That exception is caught below and ends
-            // the scan for all later devices.
+            // from m_models matches no entry.
             try
             {
                 // get list of firmwares
@@ -228,8 +229,9 @@ namespace TorneBex
                     // find match
                     for (int i = 0; i < driveItems.Count(); ++i)
                     {
-                        // match mode
-                        if (driveItems[i].model == m_models[m_dashboard.m_device_list[j].pid])
+                        // match mode; an entry whose properties file could not be read has no dependencies
+                        if (m_models.ContainsKey(m_dashboard.m_device_list[j].pid) && driveItems[i].model == m_models[m_dashboard.m_device_list[j].pid]
+                            && driveItems[i].firmware.dependency != null)
                         {
                             //save local copy
                             Dashboard.my_device_list myDevice = new Dashboard.my_device_list();
@@ -316,9 +318,12 @@ namespace TorneBex
                 m_dashboard.getJavascriptInstance().PutInnerJS("notificationTextModel", strModelName);
                 m_dashboard.getJavascriptInstance().PutInnerJS("notificationTextFirmware", m_dashboard.m_device_list[m_dashboard.m_selected_device].fw_version);
 
-                // This lookup has no fallback: a pid absent from m_models throws
-                // KeyNotFoundException after the texts above are already set.
-                string strImageFileName = m_models[m_dashboard.m_device_list[m_dashboard.m_selected_device].pid] + ".png";
+                // A pid absent from m_models has no picture.
+                string strImageFileName = "";
+                if (m_models.ContainsKey(m_dashboard.m_device_list[m_dashboard.m_selected_device].pid))
+                {
+                    strImageFileName = m_models[m_dashboard.m_device_list[m_dashboard.m_selected_device].pid] + ".png";
+                }
                 m_dashboard.getJavascriptInstance().changeIconJS("driveImage", strImageFileName, false);
 
                 createDetailsTip();
@@ -342,14 +347,15 @@ namespace TorneBex
 
         /// <summary>
         /// Fills each placeholder once with localized titles and the selected device's values.
-        /// Requires a valid m_selected_device whose pid is in m_drives.
+        /// Requires a valid m_selected_device; a pid absent from m_drives shows "Not found".
         /// </summary>
         private void createDetailsTip()
         {
             string message = "<MODEL_STRING_TITLE/><b><MODEL_STRING/></b></br><FIRMWARE_VERSION_TITLE/> <b><FIRMWARE_VERSION/></b></br><SERIAL_TITLE/> <b><SERIAL/></b></br><SIZE_TITLE/> <b><SIZE/></b></br>";
 
             message = message.Replace("<MODEL_STRING_TITLE/>", m_dashboard.getCultureInstance().getTexts().model);
-            message = message.Replace("<MODEL_STRING/>", m_drives[m_dashboard.m_device_list[m_dashboard.m_selected_device].pid]);
+            string strPid = m_dashboard.m_device_list[m_dashboard.m_selected_device].pid;
+            message = message.Replace("<MODEL_STRING/>", m_drives.ContainsKey(strPid) ? m_drives[strPid] : "Not found");
             message = message.Replace("<FIRMWARE_VERSION_TITLE/>", m_dashboard.getCultureInstance().getTexts().firmware_version);
             message = message.Replace("<FIRMWARE_VERSION/>", m_dashboard.m_device_list[m_dashboard.m_selected_device].fw_version);
             message = message.Replace("<SERIAL_TITLE/>", m_dashboard.getCultureInstance().getTexts().serial_number);
@@ -397,7 +403,10 @@ namespace TorneBex
             {
                 // Device switching is refused during a firmware update. The TopMost owner form
                 // keeps the box above other windows.
-                MessageBox.Show(new Form { TopMost = true }, "Updating, please wait...", m_dashboard.strApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                using (Form owner = new Form { TopMost = true })
+                {
+                    MessageBox.Show(owner, "Updating, please wait...", m_dashboard.strApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                }
                 return;
             }
             else
@@ -669,6 +678,7 @@ namespace TorneBex
             if (isWaitForExit == true)
                 pBrowser.WaitForExit();
 
+            pBrowser.Dispose();
             return isRun;
         }
 
@@ -696,6 +706,7 @@ namespace TorneBex
                     // e.g. "NotFound" for 404, is appended to whatever strErrorMessage already
                     // held.
                     strErrorMessage += ((HttpWebResponse)we.Response).StatusCode;
+                    we.Response.Close();
                 }
 
 

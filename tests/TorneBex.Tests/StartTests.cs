@@ -14,6 +14,7 @@ namespace TorneBex.Tests
                 Assert.Equal(window.Texts.copyright, window.Inner("copyright"));
                 Assert.Equal("<a class='RefreshDrives' onClick=\"javascript:external.NavScanDevices();\"></a>", window.Inner("refreshDrives"));
                 Assert.StartsWith(window.Texts.tooltip_refresh_drives + ", 875, 68,", window.Last("createTooltip(refreshDrives, , "));
+                Assert.EndsWith(", top center, top center", window.Last("createTooltip(refreshDrives, , "));
 
                 string strMenu = window.Inner("dropdown2");
                 Assert.Equal(5, Regex.Matches(strMenu, "external.CallChangeCulture").Count);
