@@ -39,6 +39,7 @@ namespace TorneBex
 
                 if (objTemp == null)
                 {
+                    localKey.Close();
                     return strRet;
                 }
 
@@ -74,11 +75,17 @@ namespace TorneBex
 
                     if (temp == null)
                     {
+                        localKey.Close();
                         return iRet;
                     }
-                    iRet = Convert.ToInt32(temp);
-
-                    localKey.Close();
+                    try
+                    {
+                        iRet = Convert.ToInt32(temp);
+                    }
+                    finally
+                    {
+                        localKey.Close();
+                    }
                 }
                 return iRet;
             }

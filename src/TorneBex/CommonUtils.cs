@@ -64,10 +64,12 @@ namespace TorneBex
 
                 //get the last element of the args
                 string strLastElement = args.Last();
+                int nIndex = 0;
 
                 foreach (String strcurrent in args)
                 {
                     parts = rx.Split(strcurrent);
+                    nIndex++;
 
                     // A parameter starts with a hyphen, so a token like "a-b" is collected as a
                     // value.
@@ -88,8 +90,9 @@ namespace TorneBex
                         {
                             strValue.Append(" ").Append(parts[0]);
                         }
-                        // keep collecting the value until the last element
-                        if (!strcurrent.Equals(strLastElement))
+                        // keep collecting the value until the last element, by position, since an
+                        // earlier word can have the same text
+                        if (nIndex < args.Length)
                         {
                             continue;
                         }
