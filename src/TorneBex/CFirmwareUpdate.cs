@@ -349,17 +349,13 @@ namespace TorneBex
                         }
                         m_model.firmware = m_fw;
                         m_drive_item[i] = m_model;
-                        if (Interlocked.Increment(ref m_total_devices) == m_drive_item.Count())
-                            m_get_config = false;
                     }
                 }
             }
-            else
-            {
-                //an unreadable properties file counts as done too, so the check ends
-                if (Interlocked.Increment(ref m_total_devices) == m_drive_item.Count())
-                    m_get_config = false;
-            }
+
+            //every properties file counts, read or not, so the check ends
+            if (Interlocked.Increment(ref m_total_devices) == m_drive_item.Count())
+                m_get_config = false;
         }
 
         //read xml config lista
