@@ -88,7 +88,7 @@ public class lista_devicesLista_device {
     private string modelField;
     
     [System.Xml.Serialization.XmlElementAttribute("url", Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
-    public string Url {
+    public string url {
         get {
             return this.urlField;
         }

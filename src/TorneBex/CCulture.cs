@@ -24,7 +24,7 @@ namespace TorneBex
             public string serial_number;
             public string select_language;
             public string select_drive;
-            public string OkLabel;
+            public string ok;
             public string cancel;
             public string update_firmware;
             public string splash_scanning;
@@ -81,7 +81,7 @@ namespace TorneBex
                     m_texts.serial_number = "Serial Number:";
                     m_texts.select_language = "Select Language";
                     m_texts.select_drive = "Select Drive";
-                    m_texts.OkLabel = "OK";
+                    m_texts.ok = "OK";
                     m_texts.cancel = "Cancel";
                     m_texts.update_firmware = "Update Now";
                     m_texts.splash_scanning = "Looking for SelleTor MP3 Players";
@@ -104,7 +104,7 @@ namespace TorneBex
                     m_texts.serial_number = "Numéro de série :";
                     m_texts.select_language = "Choisir une langue";
                     m_texts.select_drive = "Sélection du lecteur";
-                    m_texts.OkLabel = "OK";
+                    m_texts.ok = "OK";
                     m_texts.cancel = "Annuler";
                     m_texts.update_firmware = "Mettre à jour maintenant";
                     m_texts.splash_scanning = "Recherche de Lecteurs MP3 SelleTor";
@@ -127,7 +127,7 @@ namespace TorneBex
                     m_texts.serial_number = "Número de serie:";
                     m_texts.select_language = "Seleccionar idioma";
                     m_texts.select_drive = "Seleccionar unidad";
-                    m_texts.OkLabel = "Bueno";
+                    m_texts.ok = "Bueno";
                     m_texts.cancel = "Cancelar";
                     m_texts.update_firmware = "Actualizar Ahora";
                     m_texts.splash_scanning = "Buscando Reproductores MP3 SelleTor";
@@ -150,7 +150,7 @@ namespace TorneBex
                     m_texts.serial_number = "Numero di serie:";
                     m_texts.select_language = "Seleziona Lingua";
                     m_texts.select_drive = "Selezione unità";
-                    m_texts.OkLabel = "OK";
+                    m_texts.ok = "OK";
                     m_texts.cancel = "Annulla";
                     m_texts.update_firmware = "Aggiorna adesso";
                     m_texts.splash_scanning = "Cerchi Lettori MP3 SelleTor";
@@ -176,7 +176,7 @@ namespace TorneBex
                     m_texts.serial_number = "מספר סידורי:";
                     m_texts.select_language = "בחר שפה";
                     m_texts.select_drive = "בחר מכשיר";
-                    m_texts.OkLabel = "לאשר";
+                    m_texts.ok = "לאשר";
                     m_texts.cancel = "לבטל";
                     m_texts.update_firmware = "עדכן כעת";
                     m_texts.splash_scanning = "SelleTor של MP3 מחפשים נגני";

@@ -103,34 +103,34 @@ namespace TorneBex
 
         public void showContent()
         {
-            string strButtons1 = m_button_left;
-            string strButtons2 = m_button_right;
+            string strButtonLeft = m_button_left;
+            string strButtonRight = m_button_right;
             switch (m_status)
             {
                 case mUpdateStatus.update_no_drive_found:
-                    strButtons2 = strButtons2.Replace("<BUTTON_LINK/>", "javascript:window.external.NavExit();");
-                    strButtons2 = strButtons2.Replace("<BUTTON_TEXT/>", m_dashboard.getCultureInstance().getTexts().OkLabel);
-                    m_dashboard.getJavascriptInstance().PutInnerJS("MainButtons", strButtons2);
+                    strButtonRight = strButtonRight.Replace("<BUTTON_LINK/>", "javascript:window.external.NavExit();");
+                    strButtonRight = strButtonRight.Replace("<BUTTON_TEXT/>", m_dashboard.getCultureInstance().getTexts().ok);
+                    m_dashboard.getJavascriptInstance().PutInnerJS("MainButtons", strButtonRight);
                     m_dashboard.getJavascriptInstance().PutInnerJS("MainMessage", m_dashboard.getCultureInstance().getTexts().no_drive_found);
                     break;
                 case mUpdateStatus.update_no_internet:
-                    strButtons2 = strButtons2.Replace("<BUTTON_LINK/>", "javascript:window.external.NavExit();");
-                    strButtons2 = strButtons2.Replace("<BUTTON_TEXT/>", m_dashboard.getCultureInstance().getTexts().cancel);
-                    m_dashboard.getJavascriptInstance().PutInnerJS("MainButtons", strButtons2);
+                    strButtonRight = strButtonRight.Replace("<BUTTON_LINK/>", "javascript:window.external.NavExit();");
+                    strButtonRight = strButtonRight.Replace("<BUTTON_TEXT/>", m_dashboard.getCultureInstance().getTexts().cancel);
+                    m_dashboard.getJavascriptInstance().PutInnerJS("MainButtons", strButtonRight);
                     m_dashboard.getJavascriptInstance().PutInnerJS("MainMessage", m_dashboard.getCultureInstance().getTexts().no_internet);
                     break;
                 case mUpdateStatus.update_new_fw_avaialble:
-                    strButtons1 = strButtons1.Replace("<BUTTON_LINK/>", "javascript: window.external.NavProceedUpdate();");
-                    strButtons1 = strButtons1.Replace("<BUTTON_TEXT/>", m_dashboard.getCultureInstance().getTexts().update_firmware);
-                    strButtons2 = strButtons2.Replace("<BUTTON_LINK/>", "javascript:window.external.NavExit();");
-                    strButtons2 = strButtons2.Replace("<BUTTON_TEXT/>", m_dashboard.getCultureInstance().getTexts().cancel);
-                    m_dashboard.getJavascriptInstance().PutInnerJS("MainButtons", strButtons1 + strButtons2);
+                    strButtonLeft = strButtonLeft.Replace("<BUTTON_LINK/>", "javascript: window.external.NavProceedUpdate();");
+                    strButtonLeft = strButtonLeft.Replace("<BUTTON_TEXT/>", m_dashboard.getCultureInstance().getTexts().update_firmware);
+                    strButtonRight = strButtonRight.Replace("<BUTTON_LINK/>", "javascript:window.external.NavExit();");
+                    strButtonRight = strButtonRight.Replace("<BUTTON_TEXT/>", m_dashboard.getCultureInstance().getTexts().cancel);
+                    m_dashboard.getJavascriptInstance().PutInnerJS("MainButtons", strButtonLeft + strButtonRight);
                     m_dashboard.getJavascriptInstance().PutInnerJS("MainMessage", m_dashboard.getCultureInstance().getTexts().firmware_available);
                     break;
                 case mUpdateStatus.update_no_fw_avaialble:
-                    strButtons2 = strButtons2.Replace("<BUTTON_LINK/>", "javascript:window.external.NavExit();");
-                    strButtons2 = strButtons2.Replace("<BUTTON_TEXT/>", m_dashboard.getCultureInstance().getTexts().OkLabel);
-                    m_dashboard.getJavascriptInstance().PutInnerJS("MainButtons", strButtons2);
+                    strButtonRight = strButtonRight.Replace("<BUTTON_LINK/>", "javascript:window.external.NavExit();");
+                    strButtonRight = strButtonRight.Replace("<BUTTON_TEXT/>", m_dashboard.getCultureInstance().getTexts().ok);
+                    m_dashboard.getJavascriptInstance().PutInnerJS("MainButtons", strButtonRight);
                     m_dashboard.getJavascriptInstance().PutInnerJS("MainMessage", m_dashboard.getCultureInstance().getTexts().no_firmware_available);
                     break;
                 case mUpdateStatus.update_in_progress:
@@ -140,16 +140,16 @@ namespace TorneBex
                     break;
                 case mUpdateStatus.update_done:
                     m_dashboard.getJavascriptInstance().PutInnerJS("ProgressBar", "");
-                    strButtons2 = strButtons2.Replace("<BUTTON_LINK/>", "javascript:window.external.NavExit();");
-                    strButtons2 = strButtons2.Replace("<BUTTON_TEXT/>", m_dashboard.getCultureInstance().getTexts().OkLabel);
-                    m_dashboard.getJavascriptInstance().PutInnerJS("MainButtons", strButtons2);
+                    strButtonRight = strButtonRight.Replace("<BUTTON_LINK/>", "javascript:window.external.NavExit();");
+                    strButtonRight = strButtonRight.Replace("<BUTTON_TEXT/>", m_dashboard.getCultureInstance().getTexts().ok);
+                    m_dashboard.getJavascriptInstance().PutInnerJS("MainButtons", strButtonRight);
                     m_dashboard.getJavascriptInstance().PutInnerJS("MainMessage", m_dashboard.getCultureInstance().getTexts().update_done);
                     break;
                 case mUpdateStatus.update_failed:
                     m_dashboard.getJavascriptInstance().PutInnerJS("ProgressBar", "");
-                    strButtons2 = strButtons2.Replace("<BUTTON_LINK/>", "javascript:window.external.NavExit();");
-                    strButtons2 = strButtons2.Replace("<BUTTON_TEXT/>", m_dashboard.getCultureInstance().getTexts().OkLabel);
-                    m_dashboard.getJavascriptInstance().PutInnerJS("MainButtons", strButtons2);
+                    strButtonRight = strButtonRight.Replace("<BUTTON_LINK/>", "javascript:window.external.NavExit();");
+                    strButtonRight = strButtonRight.Replace("<BUTTON_TEXT/>", m_dashboard.getCultureInstance().getTexts().ok);
+                    m_dashboard.getJavascriptInstance().PutInnerJS("MainButtons", strButtonRight);
                     m_dashboard.getJavascriptInstance().PutInnerJS("MainMessage", m_dashboard.getCultureInstance().getTexts().update_failed);
                     break;
             }
@@ -299,11 +299,11 @@ namespace TorneBex
                         continue;
                     }
 
-                    drive_item m_model = new drive_item();
+                    drive_item item = new drive_item();
 
-                    m_model.model = info.lista_device[i].model;
-                    m_model.url = m_server_url + info.lista_device[i].Url;
-                    m_drive_item.Add(m_model);
+                    item.model = info.lista_device[i].model;
+                    item.url = m_server_url + info.lista_device[i].url;
+                    m_drive_item.Add(item);
                 }
 
                 //second download, properties file of each device
@@ -332,23 +332,23 @@ namespace TorneBex
                 {
                     if (strModel == m_drive_item[i].model)
                     {
-                        drive_item m_model = new drive_item();
-                        m_model = m_drive_item[i];
+                        drive_item item = new drive_item();
+                        item = m_drive_item[i];
 
-                        drive_fw m_fw = new drive_fw();
-                        m_fw.model = info.fwmodel;
-                        m_fw.version = info.fwversion;
-                        m_fw.file = info.fwfile;
-                        m_fw.dependency = new List<dependency_item>();
+                        drive_fw fw = new drive_fw();
+                        fw.model = info.fwmodel;
+                        fw.version = info.fwversion;
+                        fw.file = info.fwfile;
+                        fw.dependency = new List<dependency_item>();
                         for (int j = 0; j < info.dependency.Count(); j++)
                         {
-                            dependency_item m_dependency = new dependency_item();
-                            m_dependency.model = info.dependency[j].model;
-                            m_dependency.version = info.dependency[j].Value;
-                            m_fw.dependency.Add(m_dependency);
+                            dependency_item dependency = new dependency_item();
+                            dependency.model = info.dependency[j].model;
+                            dependency.version = info.dependency[j].Value;
+                            fw.dependency.Add(dependency);
                         }
-                        m_model.firmware = m_fw;
-                        m_drive_item[i] = m_model;
+                        item.firmware = fw;
+                        m_drive_item[i] = item;
                     }
                 }
             }

@@ -656,7 +656,7 @@ namespace TorneBex
         {
             bool isRun = false;
 
-            Process pBrowser = new Process();
+            Process process = new Process();
             ProcessStartInfo info = new ProcessStartInfo();
             info.FileName = strProcessName;
 
@@ -672,13 +672,13 @@ namespace TorneBex
             }
 
             info.Arguments = strArg;
-            pBrowser.StartInfo = info;
-            isRun = pBrowser.Start();
+            process.StartInfo = info;
+            isRun = process.Start();
 
             if (isWaitForExit == true)
-                pBrowser.WaitForExit();
+                process.WaitForExit();
 
-            pBrowser.Dispose();
+            process.Dispose();
             return isRun;
         }
 
