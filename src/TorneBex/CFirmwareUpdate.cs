@@ -332,8 +332,7 @@ namespace TorneBex
                 {
                     if (strModel == m_drive_item[i].model)
                     {
-                        drive_item item = new drive_item();
-                        item = m_drive_item[i];
+                        drive_item item = m_drive_item[i];
 
                         drive_fw fw = new drive_fw();
                         fw.model = info.fwmodel;

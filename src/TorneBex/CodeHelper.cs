@@ -234,10 +234,9 @@ namespace TorneBex
                             && driveItems[i].firmware.dependency != null)
                         {
                             //save local copy
-                            Dashboard.my_device_list myDevice = new Dashboard.my_device_list();
                             // Fields are changed on this copy and only take effect through the
                             // write-back into m_device_list[j] below.
-                            myDevice = m_dashboard.m_device_list[j];
+                            Dashboard.my_device_list myDevice = m_dashboard.m_device_list[j];
 
                             // check for dependency matching current firmware version
                             bool isMatch = false;
@@ -689,8 +688,7 @@ namespace TorneBex
             // Only WebException is turned into false.
             Uri myUri = new Uri(strURL);
 
-            WebRequest myWebRequest = null;
-            myWebRequest = WebRequest.Create(myUri);
+            WebRequest myWebRequest = WebRequest.Create(myUri);
             WebResponse myWebResponse = null;
             // The value is in milliseconds: 10000 is 10 seconds.
             myWebRequest.Timeout = 10000;

@@ -33,10 +33,8 @@ namespace TorneBex
                     StackTrace stackTrace = new StackTrace(0, true);
 
                     // Get calling method name
-                    StackFrame stackFrame = new StackFrame();
-
                     //for getting caller we need to get frame 1 
-                    stackFrame = stackTrace.GetFrame(1);
+                    StackFrame stackFrame = stackTrace.GetFrame(1);
                     String strFileName = stackFrame.GetFileName();
                     strFileName = strFileName.Substring(strFileName.LastIndexOf("\\") + 1);
                     strMessage = "SelleTor MP3 Updater: " + strFileName + "(" + (stackFrame.GetFileLineNumber()) + ") - " + strMessage;
