@@ -175,7 +175,7 @@ namespace TorneBex
                         int size = 0;
                         // Read returns 0 only at the end of the stream, and each pass writes just
                         // the bytes actually read.
-                        while ((size = myStream.Read(buffer, 0, 4096)) > 0)
+                        while ((size = myStream.Read(buffer, 0, buffer.Length)) > 0)
                         {
                             outFile.Write(buffer, 0, size);
                         }
